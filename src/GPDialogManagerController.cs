@@ -66,15 +66,15 @@ public class GPDialogManagerController : MonoBehaviour
     }
     public void GotoHome(){
             manageTimeScale(1);
-        if(!ConsoliGSSUtills.areAdsRemoved()){
-            ConsoliGSSUtills.showAd(1);
+        if(!ConsoliPELDERIXUtills.areAdsRemoved()){
+            ConsoliPELDERIXUtills.showAd(1);
         }
         SceneManager.LoadScene("MainMenu");
     }
     public void ShowPauseDialog(LevelModel levelModel)
     {
-        if(!ConsoliGSSUtills.areAdsRemoved()){
-            ConsoliGSSUtills.showAd(3);
+        if(!ConsoliPELDERIXUtills.areAdsRemoved()){
+            ConsoliPELDERIXUtills.showAd(3);
         }
         for (int i = 0; i < levelModel.objectives.Length; i++){
 
@@ -114,8 +114,8 @@ public class GPDialogManagerController : MonoBehaviour
     /// </summary>
     public void ShowLevelCompleteDialog()
     {
-        if(!ConsoliGSSUtills.areAdsRemoved()){
-            ConsoliGSSUtills.showAd(2);
+        if(!ConsoliPELDERIXUtills.areAdsRemoved()){
+            ConsoliPELDERIXUtills.showAd(2);
         }
         levelCompleteDialog.SetActive(true);
         HideGameControls();

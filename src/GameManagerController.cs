@@ -32,8 +32,8 @@ public class GameManagerController : MonoBehaviour
     private void Update(){
 
         if(Input.GetKeyDown(KeyCode.Escape)){
-            if(!ConsoliGSSUtills.areAdsRemoved()){
-            ConsoliGSSUtills.showAd(3);
+            if(!ConsoliPELDERIXUtills.areAdsRemoved()){
+            ConsoliPELDERIXUtills.showAd(3);
             }
             // Needs currentLevelGO, which stays null until LevelHasSet has fired.
             GameDelegates.Instance.ShowPauseScreen(currentLevelGO.GetComponent<LevelModel>());
