@@ -24,7 +24,7 @@ public class GameManagerController : MonoBehaviour
     void Start(){
         ConsoliAds.Instance.HideBanner();
         currentLevel = PlayerPrefs.GetInt("CurrentLevel",1);
-        currentVehicle = PlayerPrefs.GetInt("CurrentVehicle",1);
+        currentVehicle = PlayerPrefs.GetInt("CurrentLimo",1);
         LevelDelegates.Instance.LevelHasSet += new LevelDelegates.LevelHasSetDelegate(LevelSet);
         VehicleDelegates.Instance.VehicleHasSet += new VehicleDelegates.VehicleHasSetDelegate(VehicleSet);
     }

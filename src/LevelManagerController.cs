@@ -72,7 +72,7 @@ public class LevelManagerController : MonoBehaviour {
 	void CustomerReached(int stopNum) {
 		stops.SetActive(false);
 		LevelModel levelModel = currentLevelGO.GetComponent<LevelModel> ();
-		int currentLimo = PlayerPrefs.GetInt ("CurrentVehicle", 1);
+		int currentLimo = PlayerPrefs.GetInt ("CurrentLimo", 1);
 		bool destIsAccepted = false;
 		// A vehicleNeeded of 0 on the level means any limo may serve every customer.
 		if (levelModel.vehicleNeeded == 0) {
@@ -80,13 +80,12 @@ public class LevelManagerController : MonoBehaviour {
 		} else {
 			GameObject destObj = currentLevelGO.transform.GetChild (2).GetChild (stopNum - 1).gameObject;
 			StopModel stopModel = destObj.GetComponent<StopModel>();
-			// The check reads the stop's vehicleNeeded, while the dialog text names the level's
-			// vehicleNeeded.
+			// The check, the unlocked test and the dialog text all use the stop's vehicleNeeded.
 			if (stopModel.vehicleNeeded != currentLimo) {
-				if (PlayerPrefs.GetInt ("Limo" + levelModel.vehicleNeeded + "Unlocked", 0) == 1) {
-					GameDelegates.Instance.ShowGotoLevelSelectionScreenDialog ("You require Limo " + levelModel.vehicleNeeded + " for this customer(s). Go to Vehicle Showroom to select.");
+				if (PlayerPrefs.GetInt ("Limo" + stopModel.vehicleNeeded + "Unlocked", 0) == 1) {
+					GameDelegates.Instance.ShowGotoLevelSelectionScreenDialog ("You require Limo " + stopModel.vehicleNeeded + " for this customer(s). Go to Vehicle Showroom to select.");
 				} else {
-					GameDelegates.Instance.ShowGotoLevelSelectionScreenDialog ("You require Limo " + levelModel.vehicleNeeded + " for this customer(s). Go to Vehicle Showroom to purchase.");
+					GameDelegates.Instance.ShowGotoLevelSelectionScreenDialog ("You require Limo " + stopModel.vehicleNeeded + " for this customer(s). Go to Vehicle Showroom to purchase.");
 				}
 			} else {
 				destIsAccepted = true;

@@ -180,8 +180,6 @@ public class LevelSelectionController : MonoBehaviour, IGSSInAppPurchases {
 		if(PlayerPrefs.GetInt ("TotalCoins", 0) >= value){
 			PlayerPrefs.SetInt ("TotalCoins", PlayerPrefs.GetInt ("TotalCoins", 0) - value);
 			PlayerPrefs.SetInt("Limo" + currentGaddi + "Unlocked", 1);
-			// Selection is stored under CurrentLimo, which LevelManagerController does not read;
-			// it reads CurrentVehicle.
 			PlayerPrefs.SetInt("CurrentLimo", currentGaddi);
 			loading.SetActive (true);
 			SceneManager.LoadScene("DaySelection");

@@ -22,9 +22,7 @@ public class MainMenuController : MonoBehaviour, IGSSInAppPurchases {
 		// A missing CurrentLevel marks a first launch and seeds every progress key.
 		if(PlayerPrefs.GetInt("CurrentLevel", -1) == -1){
 			PlayerPrefs.SetInt("CurrentLevel", 1);
-			// This writes the key TotalCoints, not TotalCoins; the 50 starting coins come from the
-			// showroom.
-			PlayerPrefs.SetInt("TotalCoints", 50);
+			PlayerPrefs.SetInt("TotalCoins", 50);
 			PlayerPrefs.SetInt("Limo1Unlocked", 1);
 			PlayerPrefs.SetInt("Limo2Unlocked", 0);
 			PlayerPrefs.SetInt("Limo3Unlocked", 0);

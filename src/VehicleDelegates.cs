@@ -17,4 +17,10 @@ public class VehicleDelegates : MonoBehaviour {
 	void Awake () {
 		Instance = this;
 	}
+
+	public void fireVehicleSetEvent (GameObject vehicleGO) {
+		if (VehicleHasSet != null) {
+			VehicleHasSet (vehicleGO);
+		}
+	}
 }
