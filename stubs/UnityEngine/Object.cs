@@ -92,7 +92,7 @@ namespace UnityEngine
         }
     }
 
-    public class Transform : Component
+    public class Transform : Component, IEnumerable
     {
         internal readonly List<Transform> children = new List<Transform>();
         private Transform parentTransform;
@@ -113,6 +113,7 @@ namespace UnityEngine
         public int childCount => children.Count;
         public Transform GetChild(int index) => children[index];
         public Transform FindChild(string name) => children.Find(c => c.gameObject.name == name);
+        public IEnumerator GetEnumerator() => children.ToArray().GetEnumerator();
 
         public Vector3 eulerAngles
         {
