@@ -67,7 +67,8 @@ public static class Scenes
             for (int i = 1; i <= 3; i++) Hide(Texted(Make("Item_" + i, items)));
         }
         Texted(dialogs.infoDialog);
-        Hide(dialogs.objectiveDialog, dialogs.levelFailDialog, dialogs.levelCompleteDialog, dialogs.pauseDialog, dialogs.loadingScreenDialog, dialogs.rateUsDialog, dialogs.infoDialog, dialogs.mapTutDialog);
+        dialogs.loadingScreenDialog = game.loadingScreen;
+        Hide(dialogs.objectiveDialog, dialogs.levelFailDialog, dialogs.levelCompleteDialog, dialogs.pauseDialog, dialogs.rateUsDialog, dialogs.infoDialog, dialogs.mapTutDialog);
 
         levels = Controller<LevelManagerController>();
         levels.levelCompleteSound.AddComponent<AudioSource>();

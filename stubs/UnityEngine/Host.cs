@@ -35,6 +35,7 @@ namespace UnityEngine
             foreach (var o in objects.ToArray()) o.Kill();
             invokes.Clear();
             destroys.Clear();
+            pending = null;
             scene = name;
             building = true;
             Builder(name);
@@ -60,12 +61,7 @@ namespace UnityEngine
             foreach (var b in behaviours.ToArray().Where(b => b.live && b.started)) b.Call("LateUpdate");
             Due(destroys);
             pressed = null;
-            if (pending != null)
-            {
-                var name = pending;
-                pending = null;
-                Load(name);
-            }
+            if (pending != null) Load(pending);
         }
 
         static void Due(List<(float at, Object owner, Action act)> list)
