@@ -1,13 +1,15 @@
 using System;
-using System.Reflection;
+using System.IO;
 using UnityEngine;
+using UnityEngine.SceneManagement;
+using UnityEngine.UI;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 /// <summary>
-/// Each test starts from empty saved settings, normal time and an unpaid store, and plays frames of
-/// 0.02 s through the engine stand-in.
+/// Each test starts from empty saved settings, normal time and an unpaid store, builds the
+/// example's scenes and plays frames of 0.02 s through the engine stand-in.
 /// </summary>
 public abstract class Play
 {
@@ -18,12 +20,14 @@ public abstract class Play
         PELDERIXInAppPurchases.pays = false;
         PELDERIXInAppPurchases.bought.Clear();
         ConsoliAds.onRewardedVideoAdShownEvent = null;
+        Scenes.Register();
     }
 
-    protected static void Build(Action build)
+    /// <summary>Loads the scene and runs its first frame.</summary>
+    protected static void Load(string scene)
     {
-        Host.Builder = _ => build();
-        Host.Load("Test");
+        Host.Load(scene);
+        Host.Frame();
     }
 
     protected static void Run(float seconds)
@@ -31,6 +35,16 @@ public abstract class Play
         for (int i = 0; i < Math.Round(seconds / 0.02f); i++) Host.Frame();
     }
 
-    protected static void Set(object target, string field, object value) =>
-        target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic).SetValue(target, value);
+    protected static string Scene => SceneManager.GetActiveScene().name;
+
+    protected static string Text(Transform holder, int child) => holder.GetChild(child).GetComponent<Text>().text;
+
+    protected static string Printed(Action action)
+    {
+        var console = Console.Out;
+        var printed = new StringWriter();
+        Console.SetOut(printed);
+        try { action(); } finally { Console.SetOut(console); }
+        return printed.ToString();
+    }
 }

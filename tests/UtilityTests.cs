@@ -5,51 +5,35 @@ using static UnityStandardAssets.Utility.TimedObjectActivator;
 
 public class UtilityTests : Play
 {
+    static void Build(System.Action build)
+    {
+        Host.Builder = _ => build();
+        Host.Load("Test");
+    }
+
     [Fact]
     public void DayOrNightChoiceStoresTheModeAndLoadsGamePlay()
     {
-        string loaded = null;
-        DayModeSelectionController controller = null;
-        Host.Builder = name =>
-        {
-            loaded = name;
-            controller = new GameObject("Controller").AddComponent<DayModeSelectionController>();
-            controller.loading = new GameObject("Loading");
-            controller.loading.SetActive(false);
-        };
-        Host.Load("DaySelection");
-        controller.NightModeClicked();
-        Assert.True(controller.loading.activeSelf);
+        Load("DaySelection");
+        Scenes.daySelection.NightModeClicked();
+        Assert.True(Scenes.daySelection.loading.activeSelf);
         Assert.Equal(1, PlayerPrefs.GetInt("DayNightMode", -1));
         Host.Frame();
-        Assert.Equal("GamePlay", loaded);
+        Assert.Equal("GamePlay", Scene);
     }
 
     [Fact]
     public void DayNightChangerAppliesTheStoredMode()
     {
-        DayNightChangerController changer = null;
-        var daySkybox = new Material();
-        var nightSkybox = new Material();
-        Host.Builder = _ =>
-        {
-            changer = new GameObject("Changer").AddComponent<DayNightChangerController>();
-            changer.dayLight = new GameObject("DayLight");
-            changer.nightLight = new GameObject("NightLight");
-            changer.dayGO = new GameObject("Day");
-            changer.nightGO = new GameObject("Night");
-            changer.daySkybox = daySkybox;
-            changer.nightSkybox = nightSkybox;
-        };
+        bool[] State(DayNightChangerController c) => new[] { c.dayLight.activeSelf, c.nightLight.activeSelf, c.dayGO.activeSelf, c.nightGO.activeSelf };
         PlayerPrefs.SetInt("DayNightMode", 1);
-        Host.Load("GamePlay");
-        Host.Frame();
-        Assert.Equal(new[] { false, true, false, true }, new[] { changer.dayLight.activeSelf, changer.nightLight.activeSelf, changer.dayGO.activeSelf, changer.nightGO.activeSelf });
-        Assert.Same(nightSkybox, RenderSettings.skybox);
-
-        changer.ChangeToDay();
-        Assert.Equal(new[] { true, false, true, false }, new[] { changer.dayLight.activeSelf, changer.nightLight.activeSelf, changer.dayGO.activeSelf, changer.nightGO.activeSelf });
-        Assert.Same(daySkybox, RenderSettings.skybox);
+        Load("GamePlay");
+        Assert.Equal(new[] { false, true, false, true }, State(Scenes.dayNight));
+        Assert.Same(Scenes.dayNight.nightSkybox, RenderSettings.skybox);
+        PlayerPrefs.SetInt("DayNightMode", 0);
+        Load("GamePlay");
+        Assert.Equal(new[] { true, false, true, false }, State(Scenes.dayNight));
+        Assert.Same(Scenes.dayNight.daySkybox, RenderSettings.skybox);
     }
 
     [Fact]
@@ -62,9 +46,9 @@ public class UtilityTests : Play
             car.eulerAngles = new Vector3(0, 270, 0);
             camera = new GameObject("Camera").transform;
             var follow = camera.gameObject.AddComponent<SmoothFollow>();
-            Set(follow, "target", car);
-            Set(follow, "rotationDamping", 2.5f);
-            Set(follow, "heightDamping", 2.5f);
+            Scenes.Serialize(follow, "target", car);
+            Scenes.Serialize(follow, "rotationDamping", 2.5f);
+            Scenes.Serialize(follow, "heightDamping", 2.5f);
         });
         Host.Frame();
         // 5% of the way from yaw 0 to 270 the short way is -4.5 degrees, and 5% of the height 5.
@@ -154,8 +138,8 @@ public class UtilityTests : Play
             child = new GameObject("Child");
             child.transform.parent = go.transform;
             var destructor = go.AddComponent<TimedObjectDestructor>();
-            Set(destructor, "m_DetachChildren", detach);
-            Set(destructor, "m_TimeOut", 1f);
+            Scenes.Serialize(destructor, "m_DetachChildren", detach);
+            Scenes.Serialize(destructor, "m_TimeOut", 1f);
             return go;
         }
         GameObject keeping = null, keptChild = null, plain = null, plainChild = null;
