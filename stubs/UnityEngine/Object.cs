@@ -82,7 +82,6 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
         public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
-        public T GetComponentInParent<T>() => gameObject.GetComponentInParent<T>();
 
         internal override void Kill()
         {
