@@ -22,8 +22,6 @@ public static class Scenes
     public static TouchController mapTouch;
     public static GameObject mainCamera;
     public static DayNightChangerController dayNight;
-    public static TrafficCollisionController trafficZone;
-    public static CharacterManagerController characterZone;
 
     /// <summary>Hands the scenes to the engine stand-in, which builds each one when it is loaded.</summary>
     public static void Register()
@@ -111,14 +109,14 @@ public static class Scenes
         dayNight.daySkybox = new Material { name = "DaySkybox" };
         dayNight.nightSkybox = new Material { name = "NightSkybox" };
 
-        trafficZone = Make("TrafficZone").AddComponent<TrafficCollisionController>();
+        Make("TrafficZone").AddComponent<TrafficCollisionController>();
         var traffic = Make("TrafficCar");
         traffic.tag = "ET_AI";
         traffic.AddComponent<Rigidbody>();
         traffic.AddComponent<Collider>();
 
         var character = Make("Character");
-        characterZone = Make("Zone", character).AddComponent<CharacterManagerController>();
+        Make("Zone", character).AddComponent<CharacterManagerController>();
         Hide(Make("Figure", character));
     }
 
