@@ -160,7 +160,9 @@ public class LevelManagerController : MonoBehaviour {
 	void ParkingComplete () {
 		destinations.SetActive(false);
 		LevelModel levelModel = currentLevelGO.GetComponent<LevelModel> ();
-		GameObject destObj = currentLevelGO.transform.GetChild (2).GetChild (destNum - 1).gameObject;
+		// A level with no customers to pick is driven straight to its destination, so destNum is
+		// still 0: the level stands in for the stop and nothing is scored.
+		GameObject destObj = destNum > 0 ? currentLevelGO.transform.GetChild (2).GetChild (destNum - 1).gameObject : currentLevelGO;
 		CustomerTypeModel customerTypeModel = destObj.GetComponent<CustomerTypeModel>();
 		StopModel stopModel = destObj.GetComponent<StopModel>();
 

@@ -74,6 +74,10 @@ public class LevelSelectionController : MonoBehaviour, IGSSInAppPurchases {
 	
 	}
 
+	void OnDestroy () {
+		ConsoliAds.onRewardedVideoAdShownEvent -= RewardedVideoAdShown;
+	}
+
 	public void MoveRight () {
 		// Reset so an unlocked limo shows price 0 and purchase uses the current limo's price.
 		value = 0;
@@ -224,7 +228,9 @@ public class LevelSelectionController : MonoBehaviour, IGSSInAppPurchases {
 	void ShowInfoDialog (string txt) {
 		infoDialog.transform.GetChild (0).gameObject.GetComponent<Text> ().text = txt;
 		infoDialog.SetActive (true);
-		// Started by name; each call adds another 2 second hide timer.
+		// Started by name, so the hide timer of an earlier message can be stopped and the new
+		// message stays its full 2 seconds.
+		StopCoroutine ("HideInfoDialogWithDelay");
 		StartCoroutine ("HideInfoDialogWithDelay");
 	}
 

@@ -36,8 +36,8 @@ public class ParkingManagerController : MonoBehaviour {
 				parkingFill.fillAmount += 0.3f * Time.deltaTime;
 			} else {
 				parkingFill.gameObject.SetActive (false);
-				// Fires every physics step while the car stays inside with a full bar, not only
-				// once.
+				// Fires once: each handler hides this zone (CustomerReached the stops, ParkingComplete
+				// the destinations), and an inactive zone gets no more trigger steps.
 				if (isStop) {
 					LevelDelegates.Instance.fireReachedCustomer (gameObject.GetComponentInParent<StopModel> ().num);
 				} else {

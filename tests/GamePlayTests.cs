@@ -162,6 +162,13 @@ public class GamePlayTests : Play
         Run(1.1f);
         Drop(1);
         Assert.Equal(1, PlayerPrefs.GetInt("CurrentLevel"));
+
+        Host.Load("GamePlay");
+        Scenes.levels.levels[0].GetComponent<LevelModel>().numTotalCustomersToPick = 0;
+        Run(1.1f);
+        LevelDelegates.Instance.fireReachedDestination();
+        Assert.Equal(2, PlayerPrefs.GetInt("CurrentLevel"));
+        Assert.True(Scenes.dialogs.levelCompleteDialog.activeSelf);
     }
 
     [Fact]

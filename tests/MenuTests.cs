@@ -114,6 +114,8 @@ public class MenuTests : Play
         Assert.Equal(2, PlayerPrefs.GetInt("CurrentLimo"));
         Assert.Equal("DaySelection", Scene);
         Load("VehicleSelection");
+        Scenes.showroom.EarnCoinsButtonClicked();
+        Assert.Equal(200, PlayerPrefs.GetInt("TotalCoins"));
         Scenes.showroom.BackButtonClicked();
         Host.Frame();
         Assert.Equal("MainMenu", Scene);

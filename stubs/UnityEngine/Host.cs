@@ -15,6 +15,7 @@ namespace UnityEngine
             public MonoBehaviour owner;
             public IEnumerator steps;
             public float at;
+            public string name;
         }
 
         /// <summary>The scenes in build order: a scene's buildIndex is its place here.</summary>

@@ -86,6 +86,7 @@ namespace UnityEngine
         internal override void Kill()
         {
             base.Kill();
+            if (this is MonoBehaviour { awoken: true } behaviour) behaviour.Call("OnDestroy");
             gameObject.components.Remove(this);
             Host.behaviours.Remove(this as MonoBehaviour);
         }
@@ -146,7 +147,8 @@ namespace UnityEngine
         }
 
         public void StartCoroutine(IEnumerator routine) => Host.Resume(new Host.Routine { owner = this, steps = routine });
-        public void StartCoroutine(string method) => StartCoroutine((IEnumerator)Call(method));
+        public void StartCoroutine(string method) => Host.Resume(new Host.Routine { owner = this, steps = (IEnumerator)Call(method), name = method });
+        public void StopCoroutine(string method) => Host.routines.RemoveAll(r => r.owner == this && r.name == method);
         public void Invoke(string method, float time) => Host.invokes.Add((Time.time + time, this, () => Call(method)));
     }
 }
