@@ -12,7 +12,7 @@ public class MapCameraController : MonoBehaviour {
 	private bool isZoom = false;
 
 	void Start () {
-		VehicleDelegates.Instance.VehicleHasSet += GameDelegates_Instance_VehicleSet;
+		VehicleDelegates.Instance.VehicleHasSet += VehicleSet;
 		GameDelegates.Instance.MapCameraInitiated();
 		GameDelegates.Instance.MapTouchOn += MapTouchStart;
 	}
@@ -67,8 +67,8 @@ public class MapCameraController : MonoBehaviour {
 		cam.rect = new Rect (rectX, rectY, rectWidth, rectHeight);
 	}
 
-	void GameDelegates_Instance_VehicleSet (GameObject gameObject) {
-		target = gameObject.transform;
+	void VehicleSet (GameObject go) {
+		target = go.transform;
 		hasTargetSet = true;
 	}
 }
