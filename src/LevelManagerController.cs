@@ -164,7 +164,6 @@ public class LevelManagerController : MonoBehaviour {
 		// still 0: the level stands in for the stop and nothing is scored.
 		GameObject destObj = destNum > 0 ? currentLevelGO.transform.GetChild (2).GetChild (destNum - 1).gameObject : currentLevelGO;
 		CustomerTypeModel customerTypeModel = destObj.GetComponent<CustomerTypeModel>();
-		StopModel stopModel = destObj.GetComponent<StopModel>();
 
 		if (correctPicknDropCount < levelModel.numTotalCustomersToPick) {
 			picknDropCount++;
