@@ -31,7 +31,7 @@ public class DayNightChangerController : MonoBehaviour {
         nightGO.SetActive(false);
         RenderSettings.skybox = daySkybox;
         // Ambient light is white in both modes; only the lights, objects and skybox differ.
-        RenderSettings.ambientLight = new Color(1,1,1,1);
+        RenderSettings.ambientLight = Color.white;
     }
     public void ChangeToNight(){
         dayLight.SetActive(false);
@@ -39,6 +39,6 @@ public class DayNightChangerController : MonoBehaviour {
         dayGO.SetActive(false);
         nightGO.SetActive(true);
         RenderSettings.skybox = nightSkybox;
-        RenderSettings.ambientLight = new Color(1,1,1,1);
+        RenderSettings.ambientLight = Color.white;
     }
 }
